@@ -11,6 +11,7 @@ public class Move : MonoBehaviour {
     public GameObject yao;
     private bool isRun;
     private bool isWake;
+    private bool isCrazyrun;
     // Start is called before the first frame update
     void Start() {
         ani = GetComponent<Animator>();
@@ -40,7 +41,10 @@ public class Move : MonoBehaviour {
             if (gameControl.insace.Crazyrun) {
                 ani.SetInteger("Wake", 2);
                 transform.Translate(Vector3.forward * 0.3f);
-                StartCoroutine("CrazyrunIE");
+                if (!isCrazyrun) {
+                    isCrazyrun = true;
+                    StartCoroutine("CrazyrunIE");
+                }
             } else {
                 ani.SetInteger("Wake", 1);
             }
@@ -90,5 +94,6 @@ public class Move : MonoBehaviour {
         ani.SetInteger("Wake", 1);
         this.transform.Translate(Vector3.forward * 0.1f);
         gameControl.insace.Crazyrun = false;
+        isCrazyrun = false;
     }
 }
