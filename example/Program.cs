@@ -13,7 +13,7 @@ while ((line = Console.ReadLine()) != null) {
 }
 
 public class Scene {
-    public static readonly Dictionary<int, string> States = new Dictionary<int, string> {
+    static readonly Dictionary<int, string> States = new Dictionary<int, string> {
         { 0, "Idle" }, { 1, "Walk" }, { 2, "Run" }, { 3, "Jump" }, { 5, "Atk1" }, { 6, "Atk2" }, { 7, "Atk3" }, { 8, "Atk4" }, { -1, "Die" }
     };
     public GameObject player;

@@ -84,10 +84,7 @@ public class MonoBehaviour : Behaviour {
 public class Transform : Component {
     public Vector3 position;
     public Quaternion rotation;
-    public Vector3 localEulerAngles {
-        get => new Vector3(0, rotation.yaw, 0);
-        set => rotation.yaw = value.y;
-    }
+    public Vector3 localEulerAngles => new Vector3(0, rotation.yaw, 0);
     public void LookAt(Transform target) => LookAt(target.position);
     public void LookAt(Vector3 point) {
         if (point.x != position.x || point.z != position.z) {

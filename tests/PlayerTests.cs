@@ -156,7 +156,7 @@ public class PlayerTests {
 
     [Fact]
     public void StickTurnsWithTheCameraPivot() {
-        PlayerControl.ins.obj.localEulerAngles = new Vector3(0, 90, 0);
+        PlayerControl.ins.obj.rotation.yaw = 90;
         scene.Play("11 0 0.5");
         Assert.InRange(Player.x, 0.8f, 1f);
         Assert.InRange(Player.z, -0.2f, 0.2f);
