@@ -86,7 +86,6 @@ public class PlayerControl : MonoBehaviour {
         float v = ETCInput.GetAxis("Vertical");
         float h = ETCInput.GetAxis("Horizontal");
         if (!canMove) return;
-        AnimatorStateInfo info = ani.GetCurrentAnimatorStateInfo(0);
         // target is offset from the player by the stick input and then turned around the player by
         // obj's yaw, so stick directions are relative to obj.
         target.position = new Vector3(transform.position.x + h, transform.position.y, transform.position.z + v);
