@@ -131,7 +131,7 @@ public class PlayerTests {
         Assert.Equal(z, Walker.z);
     }
 
-    // The rules the jobs rest on.
+    // Rules and error paths.
 
     [Fact]
     public void HpAboveMaxClampsToMax() {
