@@ -1,4 +1,4 @@
-// The start: does Unity's part. Builds the scene, then plays frames from lines "N h v word…".
+// Does Unity's part: builds the scene, then plays frames from lines "N h v word…".
 using System;
 using System.Collections.Generic;
 using System.Linq;
